@@ -68,14 +68,3 @@ public class SharedUIManager : MonoBehaviour
     }
     #endregion
 }
-
-[Serializable]
-public class ConfirmPopUpData
-{
-    public string topHeader = "Notice";
-    public string message = "";
-    public bool onlyPositive = false;
-    public string positiveTitle = "Yes";
-    public string negativeTitle = "No";
-
-}

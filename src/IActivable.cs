@@ -1,0 +1,4 @@
+public interface IActivable
+{
+    bool Active { get; set; }
+}
