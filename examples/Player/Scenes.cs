@@ -94,7 +94,7 @@ namespace Player
         static Game.Ingredient IngredientPrefab(string name)
         {
             var prefab = Make(name);
-            prefab.AddComponent<Rigidbody2D>();
+            prefab.AddComponent<Rigidbody2D>().drag = .5f;
             prefab.AddComponent<BoxCollider2D>().size = new Vector2(.5f, .5f);
             var ingredient = prefab.AddComponent<Game.Ingredient>();
             Set(ingredient, "_drinkCollideClip", Named<AudioClip>(name + " splash"), "_groundCollideClip", Named<AudioClip>(name + " knock"));
@@ -179,7 +179,7 @@ namespace Player
         {
             MainCamera();
             Set(Make("LineTest").AddComponent<LineTest>(), "_m", 1f, "_c", .5f, "_rotateAroundPoint", new Vector2(1, 0),
-                "_rotateAngle", 45f, "_relativePoint", new Vector2(1, 1));
+                "_rotateAngle", 30f, "_relativePoint", new Vector2(2, 0));
             Set(Make("DrinkCalculatorTest").AddComponent<DrinkCalculatorTest>(), "_volume", 20f, "_angle", 30f);
         }
 

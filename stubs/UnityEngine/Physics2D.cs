@@ -1,6 +1,6 @@
 // Stand-in for Unity's 2D physics, plain: bodies fall with gravity and drag, boxes are tested in
 // their object's rotated frame against each body's position, triggers report entering and leaving,
-// and a solid box stops the body.
+// and a solid box stops the body's motion into it.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -29,7 +29,11 @@ namespace UnityEngine
                 {
                     if (wall != body.touching)
                         Engine.SendAll(body.gameObject, "OnCollisionEnter2D", new Collision2D { relativeVelocity = velocity });
-                    body.velocity = new Vector2();
+                    // Stops the motion into the box and slides along it.
+                    var alongX = (Vector2)body.transform.position + new Vector2(velocity.x * dt, 0);
+                    var alongY = (Vector2)body.transform.position + new Vector2(0, velocity.y * dt);
+                    body.velocity = !wall.Contains(alongX) ? new Vector2(velocity.x, 0) : !wall.Contains(alongY) ? new Vector2(0, velocity.y) : new Vector2();
+                    body.transform.position = (Vector2)body.transform.position + body.velocity * dt;
                 }
                 body.touching = wall;
                 foreach (var trigger in boxes.Where(box => box.isTrigger && box.gameObject != body.gameObject))
