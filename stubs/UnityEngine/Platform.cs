@@ -41,7 +41,6 @@ namespace UnityEngine
         internal static double now;
         public static float timeScale = 1;
         public static float deltaTime => timeScale / 60f;
-        public static float time => (float)now;
     }
 
     public enum KeyCode { F, Escape }
