@@ -22,7 +22,10 @@ public class SingletonInScene<T> : MonoBehaviour where T : SingletonInScene<T>
     
     protected virtual void OnDestroy()
     {
-        Instance = null;
+        if (Instance == this)
+        {
+            Instance = null;
+        }
     }
 
     #endregion
