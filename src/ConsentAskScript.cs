@@ -8,8 +8,8 @@ public class ConsentAskScript : MonoBehaviour
     private void Start()
     {
 
-        PlayerPrefs.SetString("GDPR_CONSENT", "true");
-        UserChoosed();
+        if (PlayerPrefs.HasKey("GDPR_CONSENT"))
+            UserChoosed();
     }
 
     public void OnCLickYes()

@@ -14,7 +14,7 @@ public class GameTests
     /// <summary>Starts the game and picks the cola.</summary>
     static string EnterGame(params string[] commands)
     {
-        Play.Run("frames 40", "click Play", "click Cola", "frames 1");
+        Play.Run("frames 40", "click Yes", "frames 2", "click Play", "click Cola", "frames 1");
         return Play.Then(commands);
     }
 
@@ -136,7 +136,7 @@ public class GameTests
         AudioManager.SoundStateChanged += listener;
         try
         {
-            Play.Run("frames 40");
+            Play.Run("frames 40", "click Yes", "frames 2");
             var output = Play.Capture(() =>
             {
                 AudioManager.IsSoundEnable = false;

@@ -21,6 +21,10 @@ public class MenuTests
         Assert.StartsWith("== Splash", Play.Then("screen"));
 
         var output = Play.Then("frames 30", "screen");
+        Assert.Contains("== Consent", output);
+        Assert.Contains("AcceptPanel", output);
+        Assert.DoesNotContain("GDPR_CONSENT", output);
+        output = Play.Then("click Yes", "frames 2", "screen");
         Assert.Contains("PlayerPrefs GDPR_CONSENT = true", output);
         Assert.Contains("== MainMenu", output);
         Assert.Contains("MainMenuPanel", output);
@@ -43,12 +47,14 @@ public class MenuTests
         Assert.Contains("PlayerPrefs GDPR_CONSENT = true", Play.Then("load Consent", "click Yes"));
         Assert.Contains("OpenURL https://privacy.example/about/", Play.Then("click Privacy Policy"));
         Assert.Contains("== MainMenu", Play.Then("frames 1", "screen"));
+        // Once answered, the consent scene goes on without asking.
+        Assert.Contains("== MainMenu", Play.Then("load Consent", "frames 1", "screen"));
     }
 
     [Fact]
     public void PlayShowsOneTilePerDrinkWithItsLock()
     {
-        var screen = Play.Run("frames 40", "click Play", "screen");
+        var screen = Play.Run("frames 40", "click Yes", "frames 2", "click Play", "screen");
         var tiles = Regex.Matches(screen, @"DrinkTile\(Clone\) sprite (\w+)\n((?:\s+Lock.*\n)?)\s+Name ""([^""]+)""");
         Assert.Equal(new[] { "cola", "orange", "milk" }, tiles.Select(t => t.Groups[1].Value));
         Assert.Equal(new[] { "Cola", "Orange Juice", "Milk" }, tiles.Select(t => t.Groups[3].Value));
@@ -58,7 +64,7 @@ public class MenuTests
     [Fact]
     public void AnUnlockedDrinkLoadsTheGameAndALockedOneDoesNothing()
     {
-        Play.Run("frames 40");
+        Play.Run("frames 40", "click Yes", "frames 2");
         Assert.StartsWith("== MainMenu", Play.Then("click Play", "click Milk", "frames 1", "screen"));
         Assert.StartsWith("== Game", Play.Then("click Cola", "frames 1", "screen"));
         Assert.Equal("cola", GameManager.SelectedDrink.Id);
@@ -67,7 +73,7 @@ public class MenuTests
     [Fact]
     public void ExitAsksBeforeQuittingAndClosesTheSelectionFirst()
     {
-        var screen = Play.Run("frames 40", "click Exit", "screen");
+        var screen = Play.Run("frames 40", "click Yes", "frames 2", "click Exit", "screen");
         Assert.Contains("ConfirmationPopUp\n    Header \"Notice\"\n    Message \"Do you want to exit?\"\n    Yes\n      Text \"Yes\"\n    No\n      Text \"No\"\n", screen);
         Assert.DoesNotContain("OK", screen);
         Assert.DoesNotContain("ConfirmationPopUp", Play.Then("click No", "screen"));
@@ -84,7 +90,7 @@ public class MenuTests
     [Fact]
     public void MenuLinksOpenTheirAddressesAndUpdateGdprForgetsTheConsent()
     {
-        var output = Play.Run("frames 40", "click More Apps", "click Rate", "click Privacy", "click Update GDPR");
+        var output = Play.Run("frames 40", "click Yes", "frames 2", "click More Apps", "click Rate", "click Privacy", "click Update GDPR");
         Assert.Contains("OpenURL market://search?q=pub:JalneLor\nOpenURL market://details?id=com.example.drink\n" +
                         "OpenURL https://syterex.wordpress.com/about/\nPlayerPrefs GDPR_CONSENT deleted\nQuit\n", output);
         Assert.Equal("", PlayerPrefs.GetString("GDPR_CONSENT"));
@@ -93,7 +99,7 @@ public class MenuTests
     [Fact]
     public void UnlockAllGoesToTheBillingSideAndAReportedPurchaseUnlocksTheDrinks()
     {
-        var output = Play.Run("frames 40", "click Unlock All", "click Play", "click Milk", "frames 1", "screen");
+        var output = Play.Run("frames 40", "click Yes", "frames 2", "click Unlock All", "click Play", "click Milk", "frames 1", "screen");
         Assert.Contains("Android currentActivity.init2()", output);
         Assert.Contains("Android currentActivity.pay(0)", output);
         Assert.Contains("== MainMenu", output);
@@ -110,7 +116,7 @@ public class MenuTests
     [Fact]
     public void EveryBridgeCallReachesTheAndroidSideWithItsArguments()
     {
-        Play.Run("frames 40");
+        Play.Run("frames 40", "click Yes", "frames 2");
         var constant = Constant.instance;
         var rewarded = 0;
         constant.videoRewarded.AddListener(() => rewarded++);
@@ -144,7 +150,7 @@ public class MenuTests
     [Fact]
     public void ADrinkUnlocksForThirtyMinutes()
     {
-        Play.Run("frames 40");
+        Play.Run("frames 40", "click Yes", "frames 2");
         var unlocked = new List<string>();
         Action<Model.IDrink> listener = drink => unlocked.Add(drink.Id);
         ResourceManager.DrinkUnLocked += listener;
@@ -167,7 +173,7 @@ public class MenuTests
     [Fact]
     public void SharedPopUpHandsTheAnswerOnAndPopUpDataFillsItsSymbols()
     {
-        Play.Run("frames 40");
+        Play.Run("frames 40", "click Yes", "frames 2");
         var answers = new List<bool>();
         SharedUIManager.instance.ShowForResult(answers.Add);
         Assert.Contains("SharedUIManager\n  ConfirmationPopUp", Play.Then("screen"));

@@ -61,6 +61,7 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void SetInt(string key, int value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value);
+        public static bool HasKey(string key) => values.ContainsKey(key);
 
         public static void DeleteKey(string key)
         {
