@@ -72,7 +72,7 @@ public class SceneLoader : MonoBehaviour {
     // set.
     if (!instance.isShowInUnity) {
       if (Application.platform == RuntimePlatform.WindowsEditor ||
-          Application.platform == RuntimePlatform.LinuxEditor ||
+          Application.platform == RuntimePlatform.OSXEditor ||
           Application.platform == RuntimePlatform.LinuxEditor) {
         SceneManager.LoadScene(index);
         return;

@@ -83,7 +83,7 @@ namespace UnityEngine
             Engine.resources.TryGetValue(path, out var asset) ? asset as T : null;
     }
 
-    public enum RuntimePlatform { WindowsEditor, LinuxEditor, Android }
+    public enum RuntimePlatform { WindowsEditor, OSXEditor, LinuxEditor, Android }
 
     public static class Application
     {
