@@ -44,12 +44,12 @@ public class DrinkController : MonoBehaviour {
   /// </summary>
   private Rect Rect {
     get {
-      var lowerRight = Camera.main.ScreenToWorldPoint(Vector3.zero);
+      var lowerLeft = Camera.main.ScreenToWorldPoint(Vector3.zero);
       var topRight = Camera.main.ScreenToWorldPoint(new Vector3(
         Screen.width, Screen.height));
       return new Rect(
-        lowerRight.x, lowerRight.y, topRight.x - lowerRight.x,
-        topRight.y - lowerRight.y);
+        lowerLeft.x, lowerLeft.y, topRight.x - lowerLeft.x,
+        topRight.y - lowerLeft.y);
     }
   }
 
@@ -62,8 +62,8 @@ public class DrinkController : MonoBehaviour {
   /// </summary>
   public float MaxDisplacement {
     get {
-      var lowerRight = new Vector2(Rect.x, Rect.y);
-      return (lowerRight - Rect.center).magnitude + .01f;
+      var lowerLeft = new Vector2(Rect.x, Rect.y);
+      return (lowerLeft - Rect.center).magnitude + .01f;
     }
   }
 
@@ -102,10 +102,10 @@ public class DrinkController : MonoBehaviour {
   private void Update() {
     // Acceleration is negated so the surface normal points away from gravity.
     var accleration = new Vector2(-Input.acceleration.x, -Input.acceleration.y);
-    var directionAngle = (accleration.normalized - _targetAccleration.normalized);
+    var directionChange = (accleration.normalized - _targetAccleration.normalized);
     // Dead zone: the target changes only when the normalized direction moves by more than 0.03.
     // This filters sensor jitter.
-    if (directionAngle.magnitude > 0.03f) {
+    if (directionChange.magnitude > 0.03f) {
       // Skips a near-zero reading, whose normalized direction would be meaningless.
       if (Input.acceleration.magnitude > 1e-07f) {
         _targetAccleration = Math.Abs(Input.acceleration.x) < 0.0005
@@ -130,13 +130,13 @@ public class DrinkController : MonoBehaviour {
       return;
     }
 
-    float height = -1;
-    float width = -1;
+    float pressure = -1;
+    float exceedLength = -1;
     if (DrinkCalculator.OutFlow(Rect,
-      Drink.TopLine, GetCornerForDirection(Drink.CurrentCoordinate.direction), out width,
-      out height)) {
+      Drink.TopLine, GetCornerForDirection(Drink.CurrentCoordinate.direction), out exceedLength,
+      out pressure)) {
       
-      var volumeToSub = DrinkCalculator.CalculateFlowRate(width, height) * _flowMultiplexer;
+      var volumeToSub = DrinkCalculator.CalculateFlowRate(exceedLength, pressure) * _flowMultiplexer;
       // Spill is capped at the remaining volume. With Volume 0.1 and 0.3 due this frame, only 0.1
       // is removed.
       var volumeSpill = Volume - Mathf.Clamp(Volume - volumeToSub * Time.deltaTime, 0, float.PositiveInfinity); 
@@ -196,18 +196,18 @@ public class DrinkController : MonoBehaviour {
            var endPointInitial1 = new Line(direction).GetPerpendicularLine(Rect.center).GetDistanceToPoint(new Vector2(Rect.x, Rect.y));
            return  endPointView1 - endPointInitial1;
       case Corner.LowerRight:
-        var perpendicuDirection1 = Quaternion.AngleAxis(-90, Vector3.forward) * direction;
-        var endPointView2 = DrinkCalculator.GetDisplacementFromCornerWithAdjustment(volume, Rect.height, Rect.width, perpendicuDirection1,10);
+        var rotatedDirection1 = Quaternion.AngleAxis(-90, Vector3.forward) * direction;
+        var endPointView2 = DrinkCalculator.GetDisplacementFromCornerWithAdjustment(volume, Rect.height, Rect.width, rotatedDirection1,10);
         var endPointInitial2 = new Line(direction).GetPerpendicularLine(Rect.center).GetDistanceToPoint(new Vector2(Rect.x + Rect.width, Rect.y));
         return  endPointView2 - endPointInitial2;
       case Corner.TopRight:
-        var perpendicuDirection2 = Quaternion.AngleAxis(-180, Vector3.forward) * direction;
-        var endPointView3 = DrinkCalculator.GetDisplacementFromCornerWithAdjustment(volume, Rect.width, Rect.height, perpendicuDirection2, 10);
+        var rotatedDirection2 = Quaternion.AngleAxis(-180, Vector3.forward) * direction;
+        var endPointView3 = DrinkCalculator.GetDisplacementFromCornerWithAdjustment(volume, Rect.width, Rect.height, rotatedDirection2, 10);
         var endPointInitial3 = new Line(direction).GetPerpendicularLine(Rect.center).GetDistanceToPoint(new Vector2(Rect.x + Rect.width, Rect.y+ Rect.height));
         return  endPointView3 - endPointInitial3;
       case Corner.TopLeft:
-        var perpendicuDirection3 = Quaternion.AngleAxis(-270, Vector3.forward) * direction;
-        var endPointView4 = DrinkCalculator.GetDisplacementFromCornerWithAdjustment(volume, Rect.height, Rect.width, perpendicuDirection3, 10);
+        var rotatedDirection3 = Quaternion.AngleAxis(-270, Vector3.forward) * direction;
+        var endPointView4 = DrinkCalculator.GetDisplacementFromCornerWithAdjustment(volume, Rect.height, Rect.width, rotatedDirection3, 10);
         var endPointInitial4 =  new Line(direction).GetPerpendicularLine(Rect.center).GetDistanceToPoint(new Vector2(Rect.x , Rect.y+ Rect.height));
         return  endPointView4 - endPointInitial4;
       default:

@@ -16,12 +16,12 @@ public class LevelManager : SingletonInScene<LevelManager> {
   /// </summary>
   Rect Rect {
     get {
-      var lowerRight = Camera.main.ScreenToWorldPoint(Vector3.zero);
+      var lowerLeft = Camera.main.ScreenToWorldPoint(Vector3.zero);
       var topRight = Camera.main.ScreenToWorldPoint(new Vector3(
         Screen.width, Screen.height));
       return new Rect(
-        lowerRight.x, lowerRight.y, topRight.x - lowerRight.x,
-        topRight.y - lowerRight.y);
+        lowerLeft.x, lowerLeft.y, topRight.x - lowerLeft.x,
+        topRight.y - lowerLeft.y);
     }
   }
 

@@ -23,10 +23,10 @@ public class ScreenEdgeColliderCreator : MonoBehaviour
 		rightEdge.offset = new Vector2(Rect.x-transform.position.x+Rect.width+0.25f, 0);
 		rightEdge.sharedMaterial = _material;
 		
-		BoxCollider2D topEdge = this.gameObject.AddComponent<BoxCollider2D>();
-		topEdge.size = new Vector2(this.Rect.width, 0.5f);
-		topEdge.offset = new Vector2(0, Rect.y-transform.position.y-0.25f);
-		topEdge.sharedMaterial = _material;
+		BoxCollider2D bottomEdge = this.gameObject.AddComponent<BoxCollider2D>();
+		bottomEdge.size = new Vector2(this.Rect.width, 0.5f);
+		bottomEdge.offset = new Vector2(0, Rect.y-transform.position.y-0.25f);
+		bottomEdge.sharedMaterial = _material;
 	}
 	
 	#endregion
