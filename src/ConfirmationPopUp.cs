@@ -26,19 +26,19 @@ public class ConfirmationPopUp : MonoBehaviour, IActivable
 
 
 
-    PopUpDetails _tile;
+    PopUpDetails _details;
 
-    public PopUpDetails tile
+    public PopUpDetails details
     {
-        get => _tile;
+        get => _details;
         set
         {
-            _tile = value;
-            messageTxt.text = tile.message;
-            topHeaderTxt.text = tile.topHeader;
-            yesButton.GetComponentInChildren<Text>().text = tile.positiveTitle ?? "Yes";
-            noButton.GetComponentInChildren<Text>().text = tile.negativeTitle ?? "No";
-            if (tile.onlyPositive)
+            _details = value;
+            messageTxt.text = details.message;
+            topHeaderTxt.text = details.topHeader;
+            yesButton.GetComponentInChildren<Text>().text = details.positiveTitle ?? "Yes";
+            noButton.GetComponentInChildren<Text>().text = details.negativeTitle ?? "No";
+            if (details.onlyPositive)
             {
                 noButton.SetActive(false);
                 yesButton.SetActive(false);
@@ -55,12 +55,12 @@ public class ConfirmationPopUp : MonoBehaviour, IActivable
 
     public void OnClickPositive()
     {
-        tile.OnResult?.Invoke(true);
+        details.OnResult?.Invoke(true);
     }
 
     public void OnClickNegative()
     {
-        tile.OnResult?.Invoke(false);
+        details.OnResult?.Invoke(false);
         gameObject.SetActive(false);
     }
 

@@ -56,14 +56,14 @@ public class SharedUIManager : MonoBehaviour
 
     /// <summary>
     /// Only the callback is replaced; header, texts and buttons keep whatever was set last. The
-    /// details are copied, edited and written back, so the change sticks even if tile is a value
+    /// details are copied, edited and written back, so the change sticks even if details is a value
     /// type.
     /// </summary>
     public void ShowForResult(Action<bool> completed)
     {
-        var tile = PopUp.tile;
-        tile.OnResult = completed;
-        PopUp.tile = tile;
+        var details = PopUp.details;
+        details.OnResult = completed;
+        PopUp.details = details;
         PopUp.Active = true;
     }
     #endregion

@@ -73,7 +73,7 @@ namespace MainMenu
             {
                 var confirmationPopUp =
                     UIManager.Instance.ConfirmationPopUP;
-                confirmationPopUp.tile = new ConfirmationPopUp.PopUpDetails
+                confirmationPopUp.details = new ConfirmationPopUp.PopUpDetails
                 {
                     topHeader = "Notice",
                     message = "Do you want to exit?",
