@@ -30,7 +30,7 @@ public class Drink : MonoBehaviour
             transform.position = GetWorldPoint(value);
             transform.up = value.direction;
             Physics2D.gravity = Quaternion.AngleAxis(
-                (!(Vector3.Cross(Vector3.up, value.direction).z < 0) ? 1 : -1) *
+                (Vector3.Cross(Vector3.up, value.direction).z < 0 ? -1 : 1) *
                 Vector2.Angle(value.direction, Vector2.up), Vector3.forward) * Vector3.down *
                                 Physics2D.gravity.magnitude;
         }

@@ -21,8 +21,8 @@ public class DrinkCalculator
         Line maxLine;
         var isLeftRightMinLine = false;
         //确定哪条是最小值线
-        var leftDistance = leftRightLine.GetDistanceToPoint(new Vector2(0f, 0f));
-        var rightDistance = downTopLine.GetDistanceToPoint(new Vector2(0f, 0f));
+        var leftDistance = leftRightLine.GetDistanceToPoint(Vector2.zero);
+        var rightDistance = downTopLine.GetDistanceToPoint(Vector2.zero);
         if (rightDistance > leftDistance)
         {
             minLine = leftRightLine;
@@ -36,8 +36,8 @@ public class DrinkCalculator
             isLeftRightMinLine = true;
         }
 
-        var x1 = GetVolume(width, height, minLine.GetDistanceToPoint(new Vector2(0f, 0f)), direction);
-        var x2 = GetVolume(width, height, maxLine.GetDistanceToPoint(new Vector2(0f, 0f)), direction);
+        var x1 = GetVolume(width, height, minLine.GetDistanceToPoint(Vector2.zero), direction);
+        var x2 = GetVolume(width, height, maxLine.GetDistanceToPoint(Vector2.zero), direction);
         var deltaXTanX = -Mathf.Tan((90 - angle) * Mathf.Deg2Rad) /
                          (Mathf.Cos(angle * Mathf.Deg2Rad) * Mathf.Cos(angle * Mathf.Deg2Rad));
         var deltaXTanY = 2 * width * Mathf.Tan((90 - angle) * Mathf.Deg2Rad) / Mathf.Cos(angle * Mathf.Deg2Rad);
@@ -113,7 +113,7 @@ public class DrinkCalculator
             var a = Line.GetCrossPoint(verticalLine, drinkLine);
             var b = Line.GetCrossPoint(new Line(0f, 0f), drinkLine);
             var s1 = 0f;
-            if (a.y > height + 0f)
+            if (a.y > height)
             {
                 var horLine = new Line(0f, height);
                 s1 = 0.5f * (a.y - height) * Line.GetCrossPoint(horLine, drinkLine).x;
@@ -126,8 +126,7 @@ public class DrinkCalculator
                 s2 = 0.5f * (b.x - width) * Line.GetCrossPoint(verticalLine, drinkLine).y;
             }
 
-            var returnValue = 0.5f * b.x * a.y - s1 - s2;
-            return returnValue;
+            return 0.5f * b.x * a.y - s1 - s2;
         }
 
         //x轴或者y轴平行

@@ -95,7 +95,7 @@ public class DrinkController : MonoBehaviour {
     // edge. A view 10 high gives -5.
     Drink.SetCoordinate(new Coordinate {
       direction = Vector2.up,
-      displacement = (-Rect.height) * 1f / 2f
+      displacement = -Rect.height / 2f
     }, false);
   }
 

@@ -105,8 +105,7 @@ public class SceneLoader : MonoBehaviour {
     float maxLoadingAtStart = Random.Range(15f, 50f) / 100;
     float activateScene = Random.Range(.93f, .99f);
     // normalizedProgress is elapsed time over this random 0.1–0.3 s.
-    float minTimeLoader = Random.Range(.1f, .3f);
-    this.minTimeLoader = minTimeLoader;
+    this.minTimeLoader = Random.Range(.1f, .3f);
     while (!operation.isDone) {
       float normalizedProgress = elapsedTime / instance.minTimeLoader;
       if (operation.progress < .9f && normalizedProgress > operation.progress) {

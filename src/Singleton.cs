@@ -18,7 +18,7 @@ public class Singleton<T> : MonoBehaviour where T : Singleton<T>
 			DontDestroyOnLoad(this.gameObject);
 			OnInit();
 		}
-		else if (Instance != (T)this)
+		else if (Instance != this)
 		{
 			Destroy(this.gameObject);
 		}
