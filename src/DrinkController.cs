@@ -192,24 +192,24 @@ public class DrinkController : MonoBehaviour {
     var corner = GetCornerForDirection(direction);
     switch (corner) {
       case Corner.LowerLeft:
-        var endPointView1 = DrinkCalculator.GetDisplacementFromCornerWithAdjustment(volume, Rect.width, Rect.height, direction, 10);
-           var endPointInitial1 = new Line(direction).GetPerpendicularLine(Rect.center).GetDistanceToPoint(new Vector2(Rect.x, Rect.y));
-           return  endPointView1 - endPointInitial1;
+        var surfaceFromCorner1 = DrinkCalculator.GetDisplacementFromCornerWithAdjustment(volume, Rect.width, Rect.height, direction, 10);
+           var centreFromCorner1 = new Line(direction).GetPerpendicularLine(Rect.center).GetDistanceToPoint(new Vector2(Rect.x, Rect.y));
+           return  surfaceFromCorner1 - centreFromCorner1;
       case Corner.LowerRight:
         var rotatedDirection1 = Quaternion.AngleAxis(-90, Vector3.forward) * direction;
-        var endPointView2 = DrinkCalculator.GetDisplacementFromCornerWithAdjustment(volume, Rect.height, Rect.width, rotatedDirection1,10);
-        var endPointInitial2 = new Line(direction).GetPerpendicularLine(Rect.center).GetDistanceToPoint(new Vector2(Rect.x + Rect.width, Rect.y));
-        return  endPointView2 - endPointInitial2;
+        var surfaceFromCorner2 = DrinkCalculator.GetDisplacementFromCornerWithAdjustment(volume, Rect.height, Rect.width, rotatedDirection1,10);
+        var centreFromCorner2 = new Line(direction).GetPerpendicularLine(Rect.center).GetDistanceToPoint(new Vector2(Rect.x + Rect.width, Rect.y));
+        return  surfaceFromCorner2 - centreFromCorner2;
       case Corner.TopRight:
         var rotatedDirection2 = Quaternion.AngleAxis(-180, Vector3.forward) * direction;
-        var endPointView3 = DrinkCalculator.GetDisplacementFromCornerWithAdjustment(volume, Rect.width, Rect.height, rotatedDirection2, 10);
-        var endPointInitial3 = new Line(direction).GetPerpendicularLine(Rect.center).GetDistanceToPoint(new Vector2(Rect.x + Rect.width, Rect.y+ Rect.height));
-        return  endPointView3 - endPointInitial3;
+        var surfaceFromCorner3 = DrinkCalculator.GetDisplacementFromCornerWithAdjustment(volume, Rect.width, Rect.height, rotatedDirection2, 10);
+        var centreFromCorner3 = new Line(direction).GetPerpendicularLine(Rect.center).GetDistanceToPoint(new Vector2(Rect.x + Rect.width, Rect.y+ Rect.height));
+        return  surfaceFromCorner3 - centreFromCorner3;
       case Corner.TopLeft:
         var rotatedDirection3 = Quaternion.AngleAxis(-270, Vector3.forward) * direction;
-        var endPointView4 = DrinkCalculator.GetDisplacementFromCornerWithAdjustment(volume, Rect.height, Rect.width, rotatedDirection3, 10);
-        var endPointInitial4 =  new Line(direction).GetPerpendicularLine(Rect.center).GetDistanceToPoint(new Vector2(Rect.x , Rect.y+ Rect.height));
-        return  endPointView4 - endPointInitial4;
+        var surfaceFromCorner4 = DrinkCalculator.GetDisplacementFromCornerWithAdjustment(volume, Rect.height, Rect.width, rotatedDirection3, 10);
+        var centreFromCorner4 =  new Line(direction).GetPerpendicularLine(Rect.center).GetDistanceToPoint(new Vector2(Rect.x , Rect.y+ Rect.height));
+        return  surfaceFromCorner4 - centreFromCorner4;
       default:
         return -1;
     }
